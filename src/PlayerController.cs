@@ -152,7 +152,7 @@ public class PlayerController : MonoBehaviour
 
         }
 
-        if (abilities && cooldown <= 0f)
+        if (abilities && cooldown <= 0f && !cont)
         {
             if (hero == "Warrior")
             {
@@ -167,8 +167,8 @@ public class PlayerController : MonoBehaviour
                     direction = "Left";
                 }
                 cont = true;
-                // Damage is static and tripled for the charge, then divided by 3 when it ends; any
-                // other change in between skews the restore.
+                // Damage is static and tripled for the charge, then divided by 3 when it ends; a
+                // running charge goes on through the branch below, not through this one again.
                 damage *= 3;
                 attackColliderScript.col.enabled = true;
                 animator.SetBool("Move", true);

@@ -49,4 +49,18 @@ public abstract class GameTest
         box.isTrigger = trigger;
         return gameObject;
     }
+
+    /// <summary>
+    /// An enemy on layer ENEMY, tagged "enemy", with its health.
+    /// </summary>
+    protected static EnemyBasic Enemy(float x, float y, float health)
+    {
+        GameObject enemy = Box("Enemy", x, y);
+        enemy.tag = "enemy";
+        enemy.layer = LayerMask.NameToLayer("ENEMY");
+        enemy.AddComponent<SpriteRenderer>();
+        var basic = enemy.AddComponent<EnemyBasic>();
+        basic.maxhealth = health;
+        return basic;
+    }
 }
