@@ -73,11 +73,12 @@ public static class Program
     }
 
     /// <summary>
-    /// A solid floor with its top at height y, and a "jumpable" trigger along that top.
+    /// A solid floor on layer Obstacle with its top at height y, and a "jumpable" trigger along that
+    /// top.
     /// </summary>
     public static GameObject Ground(float x, float y, float width)
     {
-        var ground = new GameObject("Ground") { tag = "jumpable" };
+        var ground = new GameObject("Ground") { tag = "jumpable", layer = LayerMask.NameToLayer("Obstacle") };
         ground.transform.position = new Vector3(x, y - 0.5f, 0f);
         ground.AddComponent<BoxCollider2D>().size = new Vector2(width, 1f);
         var top = ground.AddComponent<BoxCollider2D>();

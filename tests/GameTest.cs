@@ -63,4 +63,53 @@ public abstract class GameTest
         basic.maxhealth = health;
         return basic;
     }
+
+    /// <summary>
+    /// What the enemies see: the player on layer Default, and obstacles.
+    /// </summary>
+    protected static readonly LayerMask Sight = 1 | 1 << LayerMask.NameToLayer("Obstacle");
+
+    /// <summary>
+    /// An enemy standing at x with a body and the script T, its sprite, body, hitbox and sight
+    /// mask wired; the numbers are the test's own.
+    /// </summary>
+    protected static T Spawn<T>(float x, float y = 0.5f) where T : MonoBehaviour
+    {
+        GameObject enemy = Enemy(x, y, 10f).gameObject;
+        var script = enemy.AddComponent<T>();
+        Wire(script, "sprite", enemy.GetComponent<SpriteRenderer>());
+        Wire(script, "rigid", enemy.AddComponent<Rigidbody2D>());
+        Wire(script, "hitbox", enemy.GetComponent<BoxCollider2D>());
+        Wire(script, "layer", Sight);
+        return script;
+    }
+
+    /// <summary>
+    /// A small projectile prefab with a body, a box and the script T, kept out of the scene and out
+    /// of the rays.
+    /// </summary>
+    protected static T Projectile<T>(string name, bool trigger, float gravityScale = 0f) where T : MonoBehaviour
+    {
+        GameObject shot = Box(name, 0f, 0f, 0.3f, 0.3f, trigger);
+        shot.layer = LayerMask.NameToLayer("Ignore Raycast");
+        var body = shot.AddComponent<Rigidbody2D>();
+        body.gravityScale = gravityScale;
+        shot.AddComponent<SpriteRenderer>();
+        var script = shot.AddComponent<T>();
+        Wire(script, "rigid", body);
+        Engine.Prefab(shot);
+        return script;
+    }
+
+    static void Wire(object script, string field, object value)
+    {
+        script.GetType().GetField(field)?.SetValue(script, value);
+    }
+
+    protected static GameObject Obstacle(float x, float y, float width = 1f, float height = 1f)
+    {
+        GameObject wall = Box("Wall", x, y, width, height);
+        wall.layer = LayerMask.NameToLayer("Obstacle");
+        return wall;
+    }
 }
