@@ -38,7 +38,6 @@ public class NextLevel : MonoBehaviour {
 
             if (bosschance >= rand)
             {
-                Application.Quit();
                 // Entry 5 of the player spawn tables holds the boss scene start.
                 SceneManager.LoadScene(6);
                 rand = 5;

@@ -53,9 +53,9 @@ public class QuickMenu : MonoBehaviour {
 
     public void Controls() {
 
-        // The panel shown follows the value before the flip, so the first call shows the buttons,
-        // the next the controls.
-        if (incontrols)
+        // The panel shown follows the value before the flip, so the first call shows the controls,
+        // the next the buttons.
+        if (!incontrols)
         {
             controls.SetActive(true);
             buttons.SetActive(false);
