@@ -118,6 +118,7 @@ namespace UnityEngine
 
         static void Remove(GameObject gameObject)
         {
+            gameObject.transform.parent = null;
             foreach (GameObject part in Tree(gameObject))
             {
                 objects.Remove(part);
