@@ -138,7 +138,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Live() => objects.Where(g => g.activeInHierarchy).ToList();
 
-        internal static IEnumerable<Collider2D> Colliders() => Live().SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+        internal static List<Collider2D> Colliders() => Live().SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
 
         static bool IsLive(Behaviour b) => b.enabled && b.gameObject.activeInHierarchy && objects.Contains(b.gameObject);
 
@@ -182,9 +182,9 @@ namespace UnityEngine
         static void Step()
         {
             const float eps = 1e-4f;
-            List<Collider2D> colliders = Colliders().ToList();
+            List<Collider2D> colliders = Colliders();
             var touching = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Rigidbody2D body in Live().SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            foreach (Rigidbody2D body in Live().SelectMany(g => g.components.OfType<Rigidbody2D>()))
             {
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 var own = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
