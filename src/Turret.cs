@@ -41,9 +41,9 @@ public class Turret : MonoBehaviour
             // Turns gradually toward the target, at a rate set by speed and frame time.
             transform.rotation = Quaternion.Slerp(transform.rotation, newRotate, Time.deltaTime * speed);
             hit = Physics2D.Raycast(transform.position, ToTarget, range, layer);
-            // Compares only the z parts of the quaternions, which for rotation about z alone equal
-            // sin(angle/2), so the turret fires only when it is nearly on target.
-            if (System.Math.Abs(System.Math.Abs(transform.rotation.z) - System.Math.Abs(newRotate.z)) < .005f) { tolerance = true; }
+            // Compares the whole rotations, so a mirrored heading does not count; the turret fires
+            // only when it is within a degree of its target.
+            if (Quaternion.Angle(transform.rotation, newRotate) < 1f) { tolerance = true; }
             else { tolerance = false; }
             Debug.DrawRay(transform.position, ToTarget * range, Color.green);
 

@@ -104,6 +104,15 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// The angle in degrees between two rotations, either sign of a quaternion alike.
+        /// </summary>
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            double dot = Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w);
+            return (float)(2.0 * Math.Acos(Math.Min(dot, 1.0)) * Mathf.Rad2Deg);
+        }
+
+        /// <summary>
         /// The z angle in degrees, 0 to 360.
         /// </summary>
         public Vector3 eulerAngles
