@@ -10,12 +10,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        CharSelect select = CharSelectScene();
-        Engine.Frame();
-        typeof(CharSelect).GetMethod(args.Length > 0 ? args[0] : "Warrior").Invoke(select, null);
-        Engine.Frame();
-        Ground(0f, 0f, 40f);
-        var player = GameObject.Find("Player").GetComponent<PlayerController>();
+        PlayerController player = SelectHero(args.Length > 0 ? args[0] : "Warrior", 40f);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -23,6 +18,19 @@ public static class Program
             Engine.Frame();
             Console.WriteLine($"{player.transform.position} {player.healthText.text.Replace('\n', ' ')}, ability {player.abilityText.text.Replace('\n', ' ')}");
         }
+    }
+
+    /// <summary>
+    /// Builds the character select scene, presses the hero's button and adds scene 7's ground.
+    /// </summary>
+    public static PlayerController SelectHero(string hero, float groundWidth)
+    {
+        CharSelect select = CharSelectScene();
+        Engine.Frame();
+        typeof(CharSelect).GetMethod(hero).Invoke(select, null);
+        Engine.Frame();
+        Ground(0f, 0f, groundWidth);
+        return GameObject.Find("Player").GetComponent<PlayerController>();
     }
 
     /// <summary>

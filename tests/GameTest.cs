@@ -28,13 +28,9 @@ public abstract class GameTest
     /// </summary>
     protected static PlayerController Hero(string hero)
     {
-        CharSelect select = Program.CharSelectScene();
+        PlayerController player = Program.SelectHero(hero, 100f);
         Engine.Frame();
-        typeof(CharSelect).GetMethod(hero).Invoke(select, null);
-        Engine.Frame();
-        Program.Ground(0f, 0f, 100f);
-        Engine.Frame();
-        return GameObject.Find("Player").GetComponent<PlayerController>();
+        return player;
     }
 
     /// <summary>

@@ -79,13 +79,15 @@ namespace UnityEngine
             return new Quaternion(a.x * s, a.y * s, a.z * s, (float)Math.Cos(half));
         }
 
+        public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+
         /// <summary>
         /// Turns from a toward b along the shorter way, t held in 0..1.
         /// </summary>
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
             t = Math.Clamp(t, 0f, 1f);
-            double dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+            double dot = Dot(a, b);
             if (dot < 0)
             {
                 b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
@@ -108,7 +110,7 @@ namespace UnityEngine
         /// </summary>
         public static float Angle(Quaternion a, Quaternion b)
         {
-            double dot = Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w);
+            double dot = Math.Abs(Dot(a, b));
             return (float)(2.0 * Math.Acos(Math.Min(dot, 1.0)) * Mathf.Rad2Deg);
         }
 
