@@ -41,7 +41,7 @@ public class PlayerController : MonoBehaviour
     float attackSpeed;
     float attackCooldown;
     float Speed = 10f;
-    bool jump;
+    bool struck;
     bool attacking;
     [HideInInspector] public bool visible = true;
 
@@ -210,10 +210,9 @@ public class PlayerController : MonoBehaviour
             {
                 if (cont)
                 {
-                    Vector2 velocity = rigid.velocity;
                     // The charge ends once horizontal speed drops under 4, such as when blocked by
                     // a wall.
-                    if (!(Mathf.Abs(velocity.x) >= 4f))
+                    if (Mathf.Abs(rigid.velocity.x) < 4f)
                     {
                         cont = false;
                         attackColliderScript.col.enabled = false;
@@ -293,15 +292,15 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void MagePower(Vector3 currentpos)
     {
-        jump = false;
+        struck = false;
         Collider2D[] objhit = Physics2D.OverlapCircleAll(currentpos, 5f, 1 << LayerMask.NameToLayer("ENEMY"));
 
         foreach (Collider2D entity in objhit)
         {
-            // The jump flag stops each call after its first target, so the chain continues only
+            // The struck flag stops each call after its first target, so the chain continues only
             // through the recursion.
-            if (entity.GetComponent<SpriteRenderer>().color != new Color(1f, 1f, 1f, 0.1f) && magecount < 4 && !jump) {
-                jump = true;
+            if (entity.GetComponent<SpriteRenderer>().color != new Color(1f, 1f, 1f, 0.1f) && magecount < 4 && !struck) {
+                struck = true;
                 entity.GetComponent<EnemyBasic>().TakeDamage(damage);
                 magecount++;
                 MagePower(entity.GetComponent<Transform>().position);
@@ -328,7 +327,7 @@ public class PlayerController : MonoBehaviour
     {
 
         healthText.text = "Health\n" + currenthealth.ToString();
-        percentage = (float) currenthealth / maxhealth;
+        percentage = currenthealth / maxhealth;
         healthImage.GetComponent<RectTransform>().localScale = new Vector3(percentage, 1f, 1f);
 
         if (cooldown < 0f)
