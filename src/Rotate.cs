@@ -17,11 +17,9 @@ public class Rotate : MonoBehaviour {
 
         if (stage == 1)
         {
-            Quaternion q = gameObject.transform.rotation;
-            Vector3 euler = q.eulerAngles;
             // eulerAngles range 0 to 360, so this clamp only holds for rotation counterclockwise
             // from below 90.
-            if (euler.z > 90f)
+            if (gameObject.transform.rotation.eulerAngles.z > 90f)
             {
                 gameObject.transform.eulerAngles = new Vector3(0, 0, 90);
             }
@@ -29,7 +27,7 @@ public class Rotate : MonoBehaviour {
 
         if (stage == 2)
         {
-            if (gameObject.transform.gameObject.transform.rotation.eulerAngles.z > 270)
+            if (gameObject.transform.rotation.eulerAngles.z > 270)
             {
                 gameObject.transform.eulerAngles = new Vector3(0, 0, 270);
             }
