@@ -106,7 +106,7 @@ public class OldVampire : MonoBehaviour
                 if (ToTarget.x < 0)
                 {
                     sprite.flipX = false;
-                    rigid.velocity = rigid.velocity = new Vector2(-speed, rigid.velocity.y);
+                    rigid.velocity = new Vector2(-speed, rigid.velocity.y);
                 }
                 else
                 {

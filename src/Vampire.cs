@@ -104,7 +104,7 @@ public class Vampire : MonoBehaviour
                 if (ToTarget.x < 0)
                 {
                     sprite.flipX = false;
-                    rigid.velocity = rigid.velocity = new Vector2(-speed, rigid.velocity.y);
+                    rigid.velocity = new Vector2(-speed, rigid.velocity.y);
 
                     // With no ground on the diagonal ahead, the vampire stops at the ledge instead
                     // of falling.
