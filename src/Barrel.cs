@@ -10,7 +10,7 @@ public class Barrel : MonoBehaviour
     /// the barrel.
     /// </summary>
     private int collidecount;
-    private float vector;
+    private float velocity;
 
     /// <summary>
     /// Records horizontal speed each frame so a collision can reverse the speed from before the
@@ -19,7 +19,7 @@ public class Barrel : MonoBehaviour
     void Update()
     {
         rigid = GetComponent<Rigidbody2D>();
-        vector = rigid.velocity.x;
+        velocity = rigid.velocity.x;
     }
 
     void OnCollisionEnter2D(Collision2D other)
@@ -33,7 +33,7 @@ public class Barrel : MonoBehaviour
         // Every collision after the first reverses the pre-impact horizontal speed.
         if (collidecount != 0)
         {
-            rigid.velocity = new Vector2(-vector, rigid.velocity.y);
+            rigid.velocity = new Vector2(-velocity, rigid.velocity.y);
         }
         collidecount++;
     }
